@@ -1,7 +1,6 @@
 using CYVIVEX.SmartModelling.UI.Workflow.Inspector.ViewModels;
 using System.Windows.Controls;
 using System.Windows;
-using CYVIVEX.WPF.Gemini.Modules.DockingTool;
 
 namespace CYVIVEX.SmartModelling.UI.Workflow.Inspector.Views
 {
