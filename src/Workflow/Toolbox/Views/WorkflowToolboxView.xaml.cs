@@ -9,6 +9,8 @@ namespace CYVIVEX.SmartModelling.UI.Workflow.Toolbox.Views
         public WorkflowToolboxView()
         {
             this.InitializeComponent();
+            // The view model fills the toolbox once the view is bound to it.
+            this.DataContextChanged += (sender, e) => { if (ViewModel != null) ViewModel.Init(toolBox); };
         }
 
         private WorkflowToolboxViewModel ViewModel
