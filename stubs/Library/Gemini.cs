@@ -30,8 +30,8 @@ namespace CYVIVEX.WPF.Gemini.Framework
     public enum PaneLocation { Left, Right }
 
     /// <summary>
-    /// Base of documents and tools. A shell calls Activate when it shows the item and Deactivate
-    /// when it hides or closes it.
+    /// Base of documents and tools. A shell calls Activate when it opens a document, and CanClose,
+    /// then Deactivate, when it closes one.
     /// </summary>
     public abstract class LayoutItemBase : PropertyChangedBase
     {
