@@ -224,9 +224,15 @@ namespace CYVIVEX.SmartModelling.UI.Modules.WorkflowDesigner.ViewModels
             string titleName = Path.GetTempFileName();
             Name = Path.GetFileName(filePath);
             DisplayName = Name;
-            File.WriteAllText(titleName, xamlTextToLoad);
-            LoadFrom(titleName);
-            File.Delete(titleName);
+            try
+            {
+                File.WriteAllText(titleName, xamlTextToLoad);
+                LoadFrom(titleName);
+            }
+            finally
+            {
+                File.Delete(titleName);
+            }
             return TaskUtility.Completed;
         }
 
