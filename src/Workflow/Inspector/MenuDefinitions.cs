@@ -12,7 +12,7 @@ namespace CYVIVEX.SmartModelling.UI.Workflow.Inspector
     public static class MenuDefinitions
     {
         [Export]
-        public static MenuItemDefinition OpenGraphMenuItem =
+        public static MenuItemDefinition OpenWorkflowInspectorMenuItem =
             new CommandMenuItemDefinition<OpenWorkflowInspectorCommandDefinition>(CYVIVEX.SmartModelling.UI.Modules.MenuDefinitions.SMMenuWorkflowGroup, 2);
     }
 }

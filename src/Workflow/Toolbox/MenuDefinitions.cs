@@ -8,7 +8,7 @@ namespace CYVIVEX.SmartModelling.UI.Workflow.Toolbox
     public static class MenuDefinitions
     {
         [Export]
-        public static MenuItemDefinition OpenWorkflowDesignerMenuItem = new CommandMenuItemDefinition<OpenWorkflowToolboxCommandDefinition>(
+        public static MenuItemDefinition OpenWorkflowToolboxMenuItem = new CommandMenuItemDefinition<OpenWorkflowToolboxCommandDefinition>(
             CYVIVEX.SmartModelling.UI.Modules.MenuDefinitions.SMMenuWorkflowGroup, 1);
     }
 }
