@@ -221,17 +221,17 @@ namespace CYVIVEX.SmartModelling.UI.Modules.WorkflowDesigner.ViewModels
         {
             string xamlText = File.ReadAllText(filePath);
             string xamlTextToLoad = WorkflowUtility.ModifyWorkflowXAML(xamlText, SmartModelerObjectService.CYVIVEXEnvironment);
-            string titleName = Path.GetTempFileName();
+            string tempFileName = Path.GetTempFileName();
             Name = Path.GetFileName(filePath);
             DisplayName = Name;
             try
             {
-                File.WriteAllText(titleName, xamlTextToLoad);
-                LoadFrom(titleName);
+                File.WriteAllText(tempFileName, xamlTextToLoad);
+                LoadFrom(tempFileName);
             }
             finally
             {
-                File.Delete(titleName);
+                File.Delete(tempFileName);
             }
             return TaskUtility.Completed;
         }
