@@ -183,8 +183,8 @@ namespace CYVIVEX.SmartModelling.UI.Modules.WorkflowDesigner.ViewModels
         {
             var wfInspector = IoC.Get<WorkflowInspectorViewModel>();
             wfInspector.Designer = _wfDesigner;
-            var wfToolbox = IoC.Get<IShell>().ShowTool<WorkflowToolboxViewModel>();
-            var winspector = IoC.Get<IShell>().ShowTool<WorkflowInspectorViewModel>();
+            IoC.Get<IShell>().ShowTool<WorkflowToolboxViewModel>();
+            IoC.Get<IShell>().ShowTool<WorkflowInspectorViewModel>();
             base.OnActivate();   
         }
 

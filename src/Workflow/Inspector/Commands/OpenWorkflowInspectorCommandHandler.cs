@@ -72,8 +72,6 @@ namespace CYVIVEX.SmartModelling.UI.Workflow.Inspector.Commands
         /// </summary>
         public override Task Run(Command command)
         {
-            // The resolved instance is not used. ShowTool below opens the pane.
-            var cnxToolboxViewModel = IoC.Get<WorkflowInspectorViewModel>();
             _shell.ShowTool<WorkflowInspectorViewModel>();
 
             return TaskUtility.Completed;

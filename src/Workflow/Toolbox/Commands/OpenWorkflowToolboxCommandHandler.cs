@@ -71,8 +71,6 @@ namespace CYVIVEX.SmartModelling.UI.Workflow.Toolbox.Commands
         /// </summary>
         public override Task Run(Command command)
         {
-            // The resolved instance is not used. ShowTool below opens the pane.
-            var cnxToolboxViewModel = IoC.Get<WorkflowToolboxViewModel>();
             _shell.ShowTool<WorkflowToolboxViewModel>();
 
             return TaskUtility.Completed;
