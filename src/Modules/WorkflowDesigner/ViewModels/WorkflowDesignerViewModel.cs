@@ -259,45 +259,45 @@ namespace CYVIVEX.SmartModelling.UI.Modules.WorkflowDesigner.ViewModels
 
         #region ICommandHandler<RunCommandDefinition> Members
 
-        void CYVIVEX.WPF.Gemini.Framework.Commands.ICommandHandler<ConfirmCommandDefinition>.Update(Command command)
+        void ICommandHandler<ConfirmCommandDefinition>.Update(Command command)
         {
             command.Enabled = IsDirty;
         }
 
-        System.Threading.Tasks.Task CYVIVEX.WPF.Gemini.Framework.Commands.ICommandHandler<ConfirmCommandDefinition>.Run(Command command)
+        Task ICommandHandler<ConfirmCommandDefinition>.Run(Command command)
         {
             IsDirty = false;
             _wfDesigner.Flush();
             return TaskUtility.Completed;
         }
 
-        void CYVIVEX.WPF.Gemini.Framework.Commands.ICommandHandler<RunCommandDefinition>.Update(CYVIVEX.WPF.Gemini.Framework.Commands.Command command)
+        void ICommandHandler<RunCommandDefinition>.Update(Command command)
         {
             command.Enabled = !IsDirty;
         }
 
-        System.Threading.Tasks.Task CYVIVEX.WPF.Gemini.Framework.Commands.ICommandHandler<RunCommandDefinition>.Run(CYVIVEX.WPF.Gemini.Framework.Commands.Command command)
+        Task ICommandHandler<RunCommandDefinition>.Run(Command command)
         {
             Run(null);
             return TaskUtility.Completed;
         }
 
-        void CYVIVEX.WPF.Gemini.Framework.Commands.ICommandHandler<PauseCommandDefinition>.Update(CYVIVEX.WPF.Gemini.Framework.Commands.Command command)
+        void ICommandHandler<PauseCommandDefinition>.Update(Command command)
         {
             command.Enabled = false;
         }
 
-        System.Threading.Tasks.Task CYVIVEX.WPF.Gemini.Framework.Commands.ICommandHandler<PauseCommandDefinition>.Run(CYVIVEX.WPF.Gemini.Framework.Commands.Command command)
+        Task ICommandHandler<PauseCommandDefinition>.Run(Command command)
         {
             return TaskUtility.Completed;
         }
 
-        void CYVIVEX.WPF.Gemini.Framework.Commands.ICommandHandler<StopCommandDefinition>.Update(CYVIVEX.WPF.Gemini.Framework.Commands.Command command)
+        void ICommandHandler<StopCommandDefinition>.Update(Command command)
         {
             command.Enabled = false;
         }
 
-        System.Threading.Tasks.Task CYVIVEX.WPF.Gemini.Framework.Commands.ICommandHandler<StopCommandDefinition>.Run(CYVIVEX.WPF.Gemini.Framework.Commands.Command command)
+        Task ICommandHandler<StopCommandDefinition>.Run(Command command)
         {
             return TaskUtility.Completed;
         }
